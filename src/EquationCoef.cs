@@ -179,13 +179,14 @@ namespace Balance_Equation
             int n2 = 0;
             int n3 = 0;
                
-            // This counts the digits after a ',' decimal separator in the current string form. For
-            // 0,5 / 1 that is one digit, so both parts are multiplied by 10, giving 5/10, which
-            // then reduces to 1/2.
-            if (XcoefDen.ToString().IndexOf(',') != -1)
-                    n2 = XcoefDen.ToString().Length - 1 - XcoefDen.ToString().IndexOf(',');
-            if (XcoefNum.ToString().IndexOf(',') != -1)
-                    n3 = XcoefNum.ToString().Length - 1 - XcoefNum.ToString().IndexOf(',');
+            // This counts the digits after the current culture's decimal separator in the string
+            // form. For 0,5 / 1 that is one digit, so both parts are multiplied by 10, giving 5/10,
+            // which then reduces to 1/2.
+            char sep = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
+            if (XcoefDen.ToString().IndexOf(sep) != -1)
+                    n2 = XcoefDen.ToString().Length - 1 - XcoefDen.ToString().IndexOf(sep);
+            if (XcoefNum.ToString().IndexOf(sep) != -1)
+                    n3 = XcoefNum.ToString().Length - 1 - XcoefNum.ToString().IndexOf(sep);
 
             if (n2 + n3 != 0) {
 
@@ -197,10 +198,10 @@ namespace Balance_Equation
             }
 
 
-            if (CcoefDen.ToString().IndexOf(',') != -1)
-                n2 = CcoefDen.ToString().Length - 1 - CcoefDen.ToString().IndexOf(',');
-            if (CcoefNum.ToString().IndexOf(',') != -1)
-                n3 = CcoefNum.ToString().Length - 1 - CcoefNum.ToString().IndexOf(',');
+            if (CcoefDen.ToString().IndexOf(sep) != -1)
+                n2 = CcoefDen.ToString().Length - 1 - CcoefDen.ToString().IndexOf(sep);
+            if (CcoefNum.ToString().IndexOf(sep) != -1)
+                n3 = CcoefNum.ToString().Length - 1 - CcoefNum.ToString().IndexOf(sep);
 
             if (n2 + n3 != 0)
             {
