@@ -93,30 +93,39 @@ namespace Balance_Equation
             System.Net.WebClient client = new System.Net.WebClient();
             string data="";
 
-            // Any network or read failure silently skips the update check.
+            // Any network or read failure silently skips the update check. The client, the
+            // stream and the reader are closed either way.
             try
             {
-                System.IO.Stream dataStream = client.OpenRead(url);
-                System.IO.StreamReader reader = new System.IO.StreamReader(dataStream);
-                data = reader.ReadToEnd();
+                using (client)
+                using (System.IO.Stream dataStream = client.OpenRead(url))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(dataStream))
+                {
+                    data = reader.ReadToEnd();
+                }
             }
             catch
             {
                 return;
             }
 
-            string[] lignes = data.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] lignes = data.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
             string newV;
             
             newV = "";
             // The new version is read from the second line of the notes: the text after its first
-            // 'V', up to the next space.
+            // 'V', up to the next space or the end of the line. Notes without that line or that
+            // 'V', or whose version is not made of whole numbers, skip the check too.
+            if (lignes.Length < 2 || lignes[1].IndexOf('V') == -1)
+                return;
             string temp = lignes[1].Split('V')[1];
-            for(int i = 0; temp[i] != ' ';i++)
+            for(int i = 0; i < temp.Length && temp[i] != ' ';i++)
             {
                 newV += temp[i];
             }
             Console.WriteLine(newV);
+            if (newV.Split('.').Any(part => !int.TryParse(part, out _)))
+                return;
             if(CheckUpdateVersion(newV))
             {
                 switch (MessageBox.Show("Une nouvelle version est disponible voulez-vous la télécharger?", "Mise a jour", MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes))
@@ -534,11 +543,12 @@ namespace Balance_Equation
                 else if (angle < -0.0001)
                     angle -= 4 * ((Math.PI / 180));
 
-                if(PoidDroite!=PoidGauche)
+                if(Math.Abs(PoidDroite - PoidGauche) > 1e-9 * Math.Max(1, Math.Abs(PoidDroite) + Math.Abs(PoidGauche)))
                 {
                     // The tilt is added to the resting arm angle so that both pans move along a
-                    // circle of radius rBalancier around the pivot. When the pans are equal, the
-                    // angle is forced to 0 so the beam is drawn level.
+                    // circle of radius rBalancier around the pivot. When the pans are equal, up to
+                    // the rounding of fractions such as 1/3, the angle is forced to 0 so the beam
+                    // is drawn level.
                     vBalancier += angle;
                 }
                 else
@@ -551,7 +561,7 @@ namespace Balance_Equation
                 else if (angle < -0.0001)
                     angle -= 4 * ((Math.PI / 180));
 
-                if (PoidDroite != PoidGauche)
+                if (Math.Abs(PoidDroite - PoidGauche) > 1e-9 * Math.Max(1, Math.Abs(PoidDroite) + Math.Abs(PoidGauche)))
                 {
                     vBalancier += angle;
                 }
@@ -684,12 +694,22 @@ namespace Balance_Equation
                 string equaL = str[0];
                 string equaR = str[1];
 
-                EquationCoef Left = GetCoefFromString(equaL);
-                EquationCoef Right = GetCoefFromString(equaR);
+                EquationCoef Left, Right;
+                // A malformed number such as "1.2.3" or ".", a second-degree term or a division
+                // by zero makes the parser throw, and nothing is drawn.
+                try
+                {
+                    Left = GetCoefFromString(equaL);
+                    Right = GetCoefFromString(equaR);
+                }
+                catch (Exception ex) when (ex is FormatException || ex is ArgumentException)
+                {
+                    return;
+                }
 
-                // Invalid characters make the parser return an empty coefficient. If both sides
-                // come back empty, nothing is drawn.
-                if(Left.isNull()&&Right.isNull()) return;
+                // Invalid characters on either side make the parser return null. If both sides
+                // come back empty, nothing is drawn either.
+                if(Left == null || Right == null || (Left.isNull()&&Right.isNull())) return;
                 // For ax + b = cx + d, the solution is x = (d - b) / (a - c). Example: 2x+1 = x+4
                 // gives 3.
                 if ((Left - Right).Xcoef == 0)
@@ -904,7 +924,7 @@ namespace Balance_Equation
             foreach (char c in equa)
             {
                 if (!eqUsedChar.Contains(c))
-                    return new EquationCoef();
+                    return null;
             }
 
             List<EquationCoef> listEquaCoef = new List<EquationCoef>();
@@ -1620,7 +1640,8 @@ namespace Balance_Equation
         private void CanvasMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             Image clickedItem = e.Source as Image;
-            if ((clickedItem != null) && (canvas.CaptureMouse()))
+            // Only a weight can be flipped: an image added through AddButtonClick has no value.
+            if ((clickedItem != null) && PoidsAll.ContainsKey(FindAnchestor<Canvas>(clickedItem)) && (canvas.CaptureMouse()))
             {
                 Canvas temp = FindAnchestor<Canvas>(clickedItem);
                 double left = Canvas.GetLeft(temp);
@@ -1994,6 +2015,9 @@ namespace Balance_Equation
         private void Divide_Click(object sender, RoutedEventArgs e)
         {
             double S = (double)DivideCoef.Value.Value;
+            // Dividing by 0 would give infinite weights and a beam that cannot be drawn.
+            if (S == 0)
+                return;
 
             Poids GX = new Poids { PoidNum = 0, Unknow = true };
             Poids GC = new Poids { PoidNum = 0, Unknow = false };
