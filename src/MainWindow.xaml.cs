@@ -527,6 +527,8 @@ namespace Balance_Equation
             double rBalancier = Math.Sqrt(42868.0096);
             double vBalancier = 0.021059687982651284;
             double angle;
+            // The pans count as equal up to the rounding of fractions such as 1/3.
+            bool unequal = Math.Abs(PoidDroite - PoidGauche) > 1e-9 * Math.Max(1, Math.Abs(PoidDroite) + Math.Abs(PoidGauche));
 
             // When the two totals cancel to zero, the else branch divides the difference by 1
             // instead of by the sum. Example: right 2 and left -2 give a difference of 4, which
@@ -543,12 +545,11 @@ namespace Balance_Equation
                 else if (angle < -0.0001)
                     angle -= 4 * ((Math.PI / 180));
 
-                if(Math.Abs(PoidDroite - PoidGauche) > 1e-9 * Math.Max(1, Math.Abs(PoidDroite) + Math.Abs(PoidGauche)))
+                if(unequal)
                 {
                     // The tilt is added to the resting arm angle so that both pans move along a
-                    // circle of radius rBalancier around the pivot. When the pans are equal, up to
-                    // the rounding of fractions such as 1/3, the angle is forced to 0 so the beam
-                    // is drawn level.
+                    // circle of radius rBalancier around the pivot. When the pans are equal, the
+                    // angle is forced to 0 so the beam is drawn level.
                     vBalancier += angle;
                 }
                 else
@@ -561,7 +562,7 @@ namespace Balance_Equation
                 else if (angle < -0.0001)
                     angle -= 4 * ((Math.PI / 180));
 
-                if (Math.Abs(PoidDroite - PoidGauche) > 1e-9 * Math.Max(1, Math.Abs(PoidDroite) + Math.Abs(PoidGauche)))
+                if (unequal)
                 {
                     vBalancier += angle;
                 }
