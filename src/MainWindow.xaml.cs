@@ -1300,17 +1300,17 @@ namespace Balance_Equation
                             if (ecart[0] != 1)
                                 equaNew += ecart[0].ToString();
 
-                            Label lb007 = new Label
+                            Label lbEcartGauchePX = new Label
                             {
                                 Content = equaNew + "x",
                                 HorizontalAlignment = System.Windows.HorizontalAlignment.Right,
                                 HorizontalContentAlignment = System.Windows.HorizontalAlignment.Right,
                                 Foreground = (ecart[0] > 0) ? b : bL
                             };
-                            lb007.SetValue(Grid.ColumnProperty, 1);
-                            lb007.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
+                            lbEcartGauchePX.SetValue(Grid.ColumnProperty, 1);
+                            lbEcartGauchePX.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
 
-                            EquationPanel.Children.Add(lb007);
+                            EquationPanel.Children.Add(lbEcartGauchePX);
                         }
 
                         if (ecart[1] != 0)
@@ -1319,7 +1319,7 @@ namespace Balance_Equation
 
                             if (ecart[1] > 0)
                                 equaNew = "+ ";
-                            Label lbA = new Label
+                            Label lbEcartGaucheP = new Label
                             {
                                 Content = equaNew + ecart[1].ToString(),
                                 Margin = new Thickness(0, 0, 0, 0),
@@ -1327,10 +1327,10 @@ namespace Balance_Equation
                                 HorizontalContentAlignment = System.Windows.HorizontalAlignment.Right,
                                 Foreground = (ecart[1] > 0) ? b : bL
                             };
-                            lbA.SetValue(Grid.ColumnProperty, 3);
-                            lbA.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
+                            lbEcartGaucheP.SetValue(Grid.ColumnProperty, 3);
+                            lbEcartGaucheP.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
 
-                            EquationPanel.Children.Add(lbA);
+                            EquationPanel.Children.Add(lbEcartGaucheP);
                         }
 
 
@@ -1342,17 +1342,17 @@ namespace Balance_Equation
                             if (ecart[2] != 1)
                                 equaNew += ecart[2].ToString();
 
-                            Label lbC11 = new Label
+                            Label lbEcartDroitePX = new Label
                             {
                                 Content = equaNew + "x",
                                 HorizontalAlignment = System.Windows.HorizontalAlignment.Right,
                                 HorizontalContentAlignment = System.Windows.HorizontalAlignment.Right,
                                 Foreground = (ecart[2] > 0) ? b : bL
                             };
-                            lbC11.SetValue(Grid.ColumnProperty, 5);
-                            lbC11.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
+                            lbEcartDroitePX.SetValue(Grid.ColumnProperty, 5);
+                            lbEcartDroitePX.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
 
-                            EquationPanel.Children.Add(lbC11);
+                            EquationPanel.Children.Add(lbEcartDroitePX);
                         }
 
                         if (ecart[3] != 0)
@@ -1361,17 +1361,17 @@ namespace Balance_Equation
                             if (ecart[3] > 0)
                                 equaNew = "+ ";
 
-                            Label lbC12 = new Label
+                            Label lbEcartDroiteP = new Label
                             {
                                 Content = equaNew + ecart[3].ToString(),
                                 HorizontalAlignment = System.Windows.HorizontalAlignment.Right,
                                 HorizontalContentAlignment = System.Windows.HorizontalAlignment.Right,
                                 Foreground = (ecart[3] > 0) ? b : bL
                             };
-                            lbC12.SetValue(Grid.ColumnProperty, 7);
-                            lbC12.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
+                            lbEcartDroiteP.SetValue(Grid.ColumnProperty, 7);
+                            lbEcartDroiteP.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
 
-                            EquationPanel.Children.Add(lbC12);
+                            EquationPanel.Children.Add(lbEcartDroiteP);
                         }
                     }else
                     {
@@ -1391,16 +1391,16 @@ namespace Balance_Equation
                             }
                             else
                             {
-                                Label lbC12 = new Label
+                                Label lbMultiple = new Label
                                 {
                                     Content = equaNew + CoefMultiple.ToString(),
                                     HorizontalAlignment = System.Windows.HorizontalAlignment.Right,
                                     HorizontalContentAlignment = System.Windows.HorizontalAlignment.Right,
                                     Foreground = (IsMutiple==1) ? b : bL
                                 };
-                                lbC12.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
-                                lbC12.SetValue(Grid.ColumnProperty, i);
-                                EquationPanel.Children.Add(lbC12);
+                                lbMultiple.SetValue(Grid.RowProperty, EquationPanel.RowDefinitions.Count - 1);
+                                lbMultiple.SetValue(Grid.ColumnProperty, i);
+                                EquationPanel.Children.Add(lbMultiple);
                             }
                             i += 2;
                         }
