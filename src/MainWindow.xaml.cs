@@ -297,7 +297,7 @@ namespace Balance_Equation
                         VerticalContentAlignment = VerticalAlignment.Bottom,
                         FontFamily = new FontFamily("Arial Black"),
                         Width = bi.Width,
-                        Height = bi.Height * 0.6967213114754098,
+                        Height = bi.Height * (85.0 / 122),
                         IsHitTestVisible = false,
                         FontSize = 20 * scaleSize
                     };
@@ -325,7 +325,7 @@ namespace Balance_Equation
                         VerticalContentAlignment = VerticalAlignment.Bottom,
                         FontFamily = new FontFamily("Arial Black"),
                         Width = bi.Width,
-                        Height = bi.Height * 0.6967213114754098,
+                        Height = bi.Height * (85.0 / 122),
                         IsHitTestVisible = false,
                         FontSize = 20 * scaleSize
                     };
@@ -373,7 +373,7 @@ namespace Balance_Equation
                         VerticalContentAlignment = VerticalAlignment.Bottom,
                         FontFamily = new FontFamily("Arial Black"),
                         Width = bi.Width,
-                        Height = bi.Height * 0.8114754098360656,
+                        Height = bi.Height * (99.0 / 122),
                         IsHitTestVisible = false,
                         FontSize = 20 * scaleSize
                     };
